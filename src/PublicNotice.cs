@@ -19,12 +19,12 @@ public class PublicNotice : KUIContent
     public void formWeb()
     {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        dictionary["version"] = TGameSDK.Version;
-        dictionary["sdkversion"] = TGameSDK.SdkVersion;
-        dictionary["partner_id"] = TGameSDK.PartnerId;
+        dictionary["version"] = EldaRaSDK.Version;
+        dictionary["sdkversion"] = EldaRaSDK.SdkVersion;
+        dictionary["partner_id"] = EldaRaSDK.PartnerId;
         // The code parameter is the JSON of the fields followed directly by its signature,
         // URL-escaped as one string.
-        base.StartCoroutine(_http_request(TGameSDK.MainServerURL + "public/init/?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(dictionary) + main_server_sign_step_1(dictionary))));
+        base.StartCoroutine(_http_request(EldaRaSDK.MainServerURL + "public/init/?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(dictionary) + main_server_sign_step_1(dictionary))));
     }
 
     private IEnumerator _http_request(string _URL_LINK)
@@ -66,7 +66,7 @@ public class PublicNotice : KUIContent
         // The signature is the MD5 of the JSON upper-cased and wrapped on both sides by the
         // security code, so the field order must match what jsonEncode gives for the same
         // dictionary.
-        return MD5.create((TGameSDK.SCURITYCODE + MiniJSON.MiniJSON.jsonEncode(data) + TGameSDK.SCURITYCODE).ToUpper());
+        return MD5.create((EldaRaSDK.SCURITYCODE + MiniJSON.MiniJSON.jsonEncode(data) + EldaRaSDK.SCURITYCODE).ToUpper());
     }
 
     public override void show(Params param)

@@ -130,10 +130,10 @@ public class RechargeUIContent : KUIContent {
     {
         // App Store payments ask for the shop list of the partner platform; otherwise the request
         // has no body.
-        if (TGameSDK.IsAppstorePayType)
+        if (EldaRaSDK.IsAppstorePayType)
         {
             Recharge.HPFetchShopList req = new Recharge.HPFetchShopList();
-            req.platform = TGameSDK.PartnerId;
+            req.platform = EldaRaSDK.PartnerId;
             PacketManager.getInstance().sendProto(16003, req);
         }
         else

@@ -273,7 +273,7 @@ public class SDKUtility : MonoBehaviour
 	{
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		data["code"] = code;
-		StartCoroutine(postOrder(EldaRaSDK.MainServerURL + "public/betacode?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(data) + sig(data))));
+		StartCoroutine(postBetacode(EldaRaSDK.MainServerURL + "public/betacode?code=" + WWW.EscapeURL(MiniJSON.MiniJSON.jsonEncode(data) + sig(data))));
 	}
 	
 	public IEnumerator postBetacode(string _url)

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace Activity
+{
+    [ProtoContract]
+    public class HPAccLoginInfo
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Activity
+{
+    [ProtoContract]
+    public class HPRegisterCycleRet
+    {
+        [ProtoMember(1)] public int registDay;
+    }
+}

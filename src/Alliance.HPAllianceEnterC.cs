@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace Alliance
+{
+    [ProtoContract]
+    public class HPAllianceEnterC
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Alliance
+{
+    [ProtoContract]
+    public class HPAllianceEnterRet
+    {
+        [ProtoMember(1)] public int allianceId;
+    }
+}

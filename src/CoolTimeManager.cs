@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CoolTimeManager : MonoBehaviour
+{
+    public static CoolTimeManager Instance { get; set; }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class DateUtil
+{
+    public static long NowMllSec
+    {
+        get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+    }
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace EquipOpr
+{
+    [ProtoContract]
+    public class HPEquipCreate
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace EquipOpr
+{
+    [ProtoContract]
+    public class HPEquipCreateRet
+    {
+        [ProtoMember(1)] public Equip.EquipInfo equipInfo;
+    }
+}

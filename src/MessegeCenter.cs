@@ -1,0 +1,7 @@
+/// <summary>
+/// The second event bus, beside ModelManager.kDispatcher.
+/// </summary>
+public class MessegeCenter : KEventDispatcher<string>
+{
+    public static MessegeCenter Instance { get; } = new MessegeCenter();
+}

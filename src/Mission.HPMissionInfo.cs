@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Mission
+{
+    [ProtoContract]
+    public class HPMissionInfo
+    {
+        [ProtoMember(1)] public int missionId;
+        [ProtoMember(2)] public bool tag;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlatformSDKManager : MonoBehaviour
+{
+    public static PlatformSDKManager Instance { get; set; }
+}

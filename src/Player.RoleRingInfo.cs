@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Player
+{
+    [ProtoContract]
+    public class RoleRingInfo
+    {
+        [ProtoMember(1)] public int itemId;
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Recharge
+{
+    [ProtoContract]
+    public class HPFetchShopList
+    {
+        [ProtoMember(1)] public string platform;
+    }
+}

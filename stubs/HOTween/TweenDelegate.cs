@@ -1,0 +1,8 @@
+// Stand-in for HOTween TweenDelegate: the callback types.
+namespace Holoville.HOTween
+{
+	public class TweenDelegate
+	{
+		public delegate void TweenCallback();
+	}
+}

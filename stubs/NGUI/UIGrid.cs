@@ -1,0 +1,7 @@
+// Stand-in for NGUI UIGrid: holds the reposition request.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+	public bool repositionNow { get; set; }
+}

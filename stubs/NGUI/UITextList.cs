@@ -1,0 +1,13 @@
+// Stand-in for NGUI UITextList: keeps the lines added to it.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UITextList : MonoBehaviour
+{
+	public List<string> lines = new List<string>();
+
+	public void Add(string text)
+	{
+		lines.Add(text);
+	}
+}
