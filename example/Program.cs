@@ -174,9 +174,12 @@ public static class Program
             return;
         StringBuilder sb = new StringBuilder(new string(' ', depth * 2) + t.name);
         foreach (UILabel l in t.gameObject.GetComponents<UILabel>())
-            sb.Append(" \"" + (l.text ?? "").Replace("\n", "\\n") + "\"");
+            if (!string.IsNullOrEmpty(l.text))
+                sb.Append(" \"" + (l.text ?? "").Replace("\n", "\\n") + "\"");
         foreach (UISprite s in t.gameObject.GetComponents<UISprite>())
             sb.Append(" sprite=" + s.spriteName);
+        foreach (UISlider v in t.gameObject.GetComponents<UISlider>())
+            sb.Append(" slider=" + v.value);
         foreach (UIToggle g in t.gameObject.GetComponents<UIToggle>())
             sb.Append(" toggle=" + (g.value ? "on" : "off"));
         Console.WriteLine(sb);

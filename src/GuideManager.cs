@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class GuideManager
 {
-    public static GuideManager Instance { get; } = new GuideManager();
+    public static GuideManager Instance { get; private set; } = new GuideManager();
 
     private Dictionary<int, int> ended = new Dictionary<int, int>();
 

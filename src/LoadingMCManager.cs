@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class LoadingMCManager
 {
-    public static LoadingMCManager Instance { get; } = new LoadingMCManager();
+    public static LoadingMCManager Instance { get; private set; } = new LoadingMCManager();
 
     public HashSet<string> Running { get; } = new HashSet<string>();
 

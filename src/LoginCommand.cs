@@ -28,12 +28,7 @@ public class LoginCommand : BaseCommand
         RoleModel roleModel = modelManager.GetModel<RoleModel>();
         roleModel.RoleInfos = ret.roleInfos;
         playerInfoModel.SetAttr(ret.attr);
-        modelManager.Dispach("UserInfoAssmebli_M", null);
         modelManager.GetModel<MailModel>().SetMails(ret.mails);
-        modelManager.Dispach(MailModel.MAIL_REFRESH, null);
-        KEventArgs missions = new KEventArgs();
-        missions.Set("itemlist", ret.missions);
-        modelManager.Dispach(DailyGiftPanel.MissionUpdata, missions);
 
         UIManager.Instance.HidePanel(UIManager.UIType.Login);
         if (roleModel.mainRole == null)
@@ -46,5 +41,11 @@ public class LoginCommand : BaseCommand
         EldaRaSDK.RoleLevel = roleModel.mainRole.level.ToString();
         UIManager.Instance.HidePanel(UIManager.UIType.Loading);
         UIManager.Instance.ShowPanel(UIManager.UIType.MainPage);
+        // Sent once the main page listens, so its hints show what arrived.
+        modelManager.Dispach("UserInfoAssmebli_M", null);
+        modelManager.Dispach(MailModel.MAIL_REFRESH, null);
+        KEventArgs missions = new KEventArgs();
+        missions.Set("itemlist", ret.missions);
+        modelManager.Dispach(DailyGiftPanel.MissionUpdata, missions);
     }
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public class MessegeCenter : KEventDispatcher<string>
 {
-    public static MessegeCenter Instance { get; } = new MessegeCenter();
+    public static MessegeCenter Instance { get; private set; } = new MessegeCenter();
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ModelManager
 {
-    public static ModelManager Instance { get; } = new ModelManager();
+    public static ModelManager Instance { get; private set; } = new ModelManager();
 
     public KEventDispatcher<string> kDispatcher { get; } = new KEventDispatcher<string>();
 
