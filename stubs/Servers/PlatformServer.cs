@@ -111,21 +111,29 @@ public class PlatformServer
 			{
 				return;
 			}
-			string[] url = context.Request.RawUrl.Split(new[] { '?' }, 2);
-			string path = url[0].Trim('/');
-			string required;
-			string reply = null;
-			if (Required.TryGetValue(path, out required))
+			// Stop may close the listener while a request is answered.
+			try
 			{
-				string query = context.Request.HttpMethod == "POST" ? new StreamReader(context.Request.InputStream).ReadToEnd() : (url.Length > 1 ? url[1] : "");
-				object result = Answer(path, context.Request.HttpMethod == "POST", ParseQuery(query), required);
-				reply = MiniJSON.MiniJSON.jsonEncode(result is int ? Obj("code", result.ToString()) : Obj("code", "0", "content", result));
+				string[] url = context.Request.RawUrl.Split(new[] { '?' }, 2);
+				string path = url[0].Trim('/');
+				string required;
+				string reply = null;
+				if (Required.TryGetValue(path, out required))
+				{
+					string query = context.Request.HttpMethod == "POST" ? new StreamReader(context.Request.InputStream).ReadToEnd() : (url.Length > 1 ? url[1] : "");
+					object result = Answer(path, context.Request.HttpMethod == "POST", ParseQuery(query), required);
+					reply = MiniJSON.MiniJSON.jsonEncode(result is int ? Obj("code", result.ToString()) : Obj("code", "0", "content", result));
+				}
+				context.Response.StatusCode = reply == null ? 404 : 200;
+				context.Response.ContentType = "application/json; charset=utf-8";
+				byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "");
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
 			}
-			context.Response.StatusCode = reply == null ? 404 : 200;
-			context.Response.ContentType = "application/json; charset=utf-8";
-			byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "");
-			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			context.Response.Close();
+			catch (Exception) when (!listener.IsListening)
+			{
+				return;
+			}
 		}
 	}
 
