@@ -187,10 +187,15 @@ public class GameSession
         role.level = server.StartLevel;
         account.roles.Add(role);
         AddSkills(role);
-        for (int equipId = 1; equipId <= 6; equipId++)
+        // A piece of every equipData row (more than AutoChoose's six, some high and red); the role wears the hat.
+        for (int equipId = 1; equipId <= server.equipRows.Count; equipId++)
         {
             account.bag.Add(server.NewPiece(equipId));
         }
+        Player.RoleEquip worn = new Player.RoleEquip();
+        worn.part = 2;
+        worn.equipId = account.bag.Find(e => e.equipId == 2).id;
+        role.equips.Add(worn);
         Player.MailInfo mail = new Player.MailInfo();
         mail.id = server.NextId();
         mail.type = 1;
