@@ -55,7 +55,7 @@ public class PlatformServer
 	private readonly string securityCode = Environment.GetEnvironmentVariable("ELDARA_SECURITY_CODE") ?? "eldara-local-code";
 	private readonly Dictionary<string, int[]> products = new Dictionary<string, int[]>
 	{
-		{ "gold60", new[] { 6, 60 } }, { "gold300", new[] { 30, 300 } }, { "gold980", new[] { 98, 980 } }, { "monthcard", new[] { 30, 300 } }
+		{ "gold60", new[] { 6, 60 } }, { "gold300", new[] { 30, 300 } }, { "gold980", new[] { 98, 980 } }, { "monthcard", new[] { 25, 300 } }
 	};
 	private readonly HashSet<string> betaCodes = new HashSet<string> { "BETA2026" };
 	private readonly Dictionary<string, List<object>> inviteCards = new Dictionary<string, List<object>>
