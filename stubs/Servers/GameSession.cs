@@ -72,7 +72,7 @@ public class GameSession
                 CreateEquip();
                 break;
             case 16003:
-                Send(16004, ShopList());
+                Send(16004, ShopList(Read<Recharge.HPFetchShopList>(packet).platform));
                 break;
             case 16005:
                 Send(16006, FirstRechargeGift());
@@ -372,16 +372,18 @@ public class GameSession
 
     /// <summary>
     /// Two gold packs and a month card (RechargeItem: type 0 is a gold pack). Before the first recharge the gold
-    /// packs carry the first-recharge ratio 2; after it firstRechargeRatio is 0, which no item has.
+    /// packs carry the first-recharge ratio 2; after it firstRechargeRatio is 0, which no item has. A partner
+    /// platform's list (App Store payment) names its products "id.platform"; RechargeItem orders the id before the dot.
     /// </summary>
-    private Recharge.HPShopListSync ShopList()
+    private Recharge.HPShopListSync ShopList(string platform)
     {
         bool first = account.attr.recharge == 0;
+        string dot = string.IsNullOrEmpty(platform) ? "" : "." + platform;
         Recharge.HPShopListSync ret = new Recharge.HPShopListSync();
         ret.firstRechargeRatio = first ? 2 : 0;
-        ret.shopItems.Add(ShopItem("gold60", 0, 60, 6, first ? 2 : 1));
-        ret.shopItems.Add(ShopItem("gold300", 0, 300, 30, first ? 2 : 1));
-        ret.shopItems.Add(ShopItem("monthcard", 1, 300, 25, 1));
+        ret.shopItems.Add(ShopItem("gold60" + dot, 0, 60, 6, first ? 2 : 1));
+        ret.shopItems.Add(ShopItem("gold300" + dot, 0, 300, 30, first ? 2 : 1));
+        ret.shopItems.Add(ShopItem("monthcard" + dot, 1, 300, 25, 1));
         return ret;
     }
 

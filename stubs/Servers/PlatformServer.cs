@@ -50,7 +50,7 @@ public class PlatformServer
 	public string NoticeContent = "欢迎来到本地测试服！所有数据只保存在内存中，服务器重启后清空。";
 	public string MaintainTip = "服务器每周一 06:00 例行维护，维护期间无法登录，敬请谅解。";
 	public bool InviteCardModule = true;
-	public bool AppstorePay = false;
+	public bool AppstorePay = Environment.GetEnvironmentVariable("PLATFORM_APPSTORE_PAY") == "1";
 
 	private readonly string securityCode = Environment.GetEnvironmentVariable("ELDARA_SECURITY_CODE") ?? "eldara-local-code";
 	private readonly Dictionary<string, int[]> products = new Dictionary<string, int[]>
