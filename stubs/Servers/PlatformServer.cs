@@ -50,12 +50,12 @@ public class PlatformServer
 	public string NoticeContent = "欢迎来到本地测试服！所有数据只保存在内存中，服务器重启后清空。";
 	public string MaintainTip = "服务器每周一 06:00 例行维护，维护期间无法登录，敬请谅解。";
 	public bool InviteCardModule = true;
-	public bool AppstorePay = false;
+	public bool AppstorePay = Environment.GetEnvironmentVariable("PLATFORM_APPSTORE_PAY") == "1";
 
 	private readonly string securityCode = Environment.GetEnvironmentVariable("ELDARA_SECURITY_CODE") ?? "eldara-local-code";
 	private readonly Dictionary<string, int[]> products = new Dictionary<string, int[]>
 	{
-		{ "gold60", new[] { 6, 60 } }, { "gold300", new[] { 30, 300 } }, { "gold980", new[] { 98, 980 } }, { "monthcard", new[] { 30, 300 } }
+		{ "gold60", new[] { 6, 60 } }, { "gold300", new[] { 30, 300 } }, { "gold980", new[] { 98, 980 } }, { "monthcard", new[] { 25, 300 } }
 	};
 	private readonly HashSet<string> betaCodes = new HashSet<string> { "BETA2026" };
 	private readonly Dictionary<string, List<object>> inviteCards = new Dictionary<string, List<object>>
