@@ -65,7 +65,7 @@ public class GameServer
         catch (SocketException)
         {
         }
-        catch (ObjectDisposedException)
+        catch (InvalidOperationException)
         {
         }
     }
