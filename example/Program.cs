@@ -13,6 +13,7 @@ public static class Program
     const string Help =
         "show                          print the active objects under UI Root\n" +
         "click PATH                    click an object: click /UI Root/Manager/Login(Clone)/Button\n" +
+        "drag PATH DX DY               drag on an object: drag /UI Root/Manager/NewCreateRoleContent(Clone)/bgObjBtn 5 0\n" +
         "call PATH Method [args]       PATH ends before the first word naming a public method (with that many args)\n" +
         "                              of one of its components; an arg with spaces is quoted: \"two words\"\n" +
         "open PrefabPath               instantiate a prefab under Manager: open Prefabs/SkillUIContent\n" +
@@ -100,6 +101,11 @@ public static class Program
                 break;
             case "click":
                 Engine.Click(Find(rest));
+                break;
+            case "drag":
+                string[] d = rest.Split(' ');
+                GameObject target = Find(string.Join(" ", d, 0, d.Length - 2));
+                UIEventListener.Get(target).onDrag(target, new Vector2(float.Parse(d[d.Length - 2], CultureInfo.InvariantCulture), float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture)));
                 break;
             case "call":
                 Call(Regex.Matches(rest, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray());
