@@ -1,5 +1,6 @@
 // Stand-in for the platform's account server and the game server: starts both on 127.0.0.1.
 // Ports: --platform-port N --game-port N, else the environment's PLATFORM_PORT / GAME_PORT, else 18080 / 18090.
+// A new role's level (skill slots open at 5, 15, 25, 35): --start-level N, else GAME_START_LEVEL, else 1.
 using System;
 using System.Threading;
 
@@ -10,6 +11,7 @@ public static class Program
         int platformPort = Port(args, "--platform-port", "PLATFORM_PORT", 18080);
         int gamePort = Port(args, "--game-port", "GAME_PORT", 18090);
         GameServer game = new GameServer(gamePort);
+        game.StartLevel = Port(args, "--start-level", "GAME_START_LEVEL", 1);
         game.Start();
         new PlatformServer(platformPort, "127.0.0.1", game.Port).Start();
         Console.WriteLine("platform server on 127.0.0.1:" + platformPort + ", game server on 127.0.0.1:" + game.Port);
