@@ -1,16 +1,13 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class SkillTests
 {
-    // The skill screen as the host opens it (with the host's tab values), then its show.
+    // The skill screen as the host opens it, then its show.
     static SkillUIContent Open()
     {
-        MethodInfo values = Type.GetType("Program, Example").GetMethod("SetPrefabValues", BindingFlags.NonPublic | BindingFlags.Static);
-        Engine.BeforeAwake = go => values.Invoke(null, new object[] { go });
         GameObject screen = AssetManager.GetInstances().GetGameObject("Prefabs/SkillUIContent", true);
         screen.transform.parent = GameObject.Find("/UI Root/Manager").transform;
         screen.GetComponent<SkillUIContent>().show();

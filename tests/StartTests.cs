@@ -88,9 +88,6 @@ public class StartTests
             Assert.True(Find("PublicNotice(Clone)/content").GetComponent<TypewriterEffect>().enabled);
             NewCreateRoleContent screen = Find(Screen).GetComponent<NewCreateRoleContent>();
             UILabel name = Find(Screen + "/nameLabel/Label").GetComponent<UILabel>();
-            screen.leftRole.name = "1";
-            screen.selectedRole.name = "2";
-            screen.rightRole.name = "3";
             Assert.StartsWith("法师", screen.DesLabel.text);
             Action<Action, string> turn = (move, job) =>
             {

@@ -29,11 +29,7 @@ public sealed class TestGame : IDisposable
         Platform.ForceUpdate = forceUpdate;
         Platform.Start();
         EldaRaSDK.MainServerURL = "http://127.0.0.1:" + port + "/";
-        GameObject root = new GameObject("UI Root");
-        root.AddComponent<UIRoot>();
-        GameObject manager = new GameObject("Manager");
-        manager.transform.parent = root.transform;
-        manager.AddComponent<GameStart>();
+        Host.MakeScene();
     }
 
     /// <summary>Engine and every singleton of the game back to a fresh start.</summary>

@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 
 // The host's part: makes the scene, fills the two prefabs' values, runs frames and reads commands from standard input.
-public static class Program
+public static class Host
 {
     const string Help =
         "show                          print the active objects under UI Root\n" +
@@ -26,12 +26,7 @@ public static class Program
     public static void Main()
     {
         Console.OutputEncoding = Encoding.UTF8;
-        Engine.BeforeAwake = SetPrefabValues;
-        root = new GameObject("UI Root");
-        root.AddComponent<UIRoot>();
-        manager = new GameObject("Manager");
-        manager.transform.parent = root.transform;
-        manager.AddComponent<GameStart>();
+        MakeScene();
         Run(5);
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -58,6 +53,17 @@ public static class Program
             }
         }
         Environment.Exit(0);
+    }
+
+    // The scene: "UI Root" with its child "Manager", which carries the start component.
+    public static void MakeScene()
+    {
+        Engine.BeforeAwake = SetPrefabValues;
+        root = new GameObject("UI Root");
+        root.AddComponent<UIRoot>();
+        manager = new GameObject("Manager");
+        manager.transform.parent = root.transform;
+        manager.AddComponent<GameStart>();
     }
 
     static void Run(int frames)
