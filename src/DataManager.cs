@@ -96,7 +96,7 @@ public class DataManager
     /// <summary>
     /// A missing file gives no rows. A row shorter than the header gets empty values.
     /// </summary>
-    private List<Dictionary<string, string>> ReadRows(string name)
+    public static List<Dictionary<string, string>> ReadRows(string name)
     {
         List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
         TextAsset asset = Resources.Load("Data/" + name) as TextAsset;

@@ -2,7 +2,6 @@
 // the client's packets over TCP on 127.0.0.1 (one thread per connection, see GameSession).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -15,9 +14,9 @@ public class GameServer
     public int Port { get; private set; }
 
     internal Dictionary<string, GameAccount> accounts = new Dictionary<string, GameAccount>();
-    internal List<Dictionary<string, string>> roleRows = Table("roleData");
-    internal List<Dictionary<string, string>> skillRows = Table("skillData");
-    internal List<Dictionary<string, string>> equipRows = Table("equipData");
+    internal List<Dictionary<string, string>> roleRows = DataManager.ReadRows("roleData");
+    internal List<Dictionary<string, string>> skillRows = DataManager.ReadRows("skillData");
+    internal List<Dictionary<string, string>> equipRows = DataManager.ReadRows("equipData");
     internal Random random = new Random();
     private int lastId;
     private TcpListener listener;
@@ -114,41 +113,6 @@ public class GameServer
             piece.godlyAttrId = random.Next(1, 3);
         }
         return piece;
-    }
-
-    /// <summary>
-    /// A config table beside the program, read as DataManager reads it: tab-separated, the first line the column names.
-    /// </summary>
-    internal static List<Dictionary<string, string>> Table(string name)
-    {
-        List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-        string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Data", name + ".txt");
-        if (!File.Exists(path))
-        {
-            Console.WriteLine("GameServer: no " + path);
-            return rows;
-        }
-        string[] columns = null;
-        foreach (string line in File.ReadAllLines(path))
-        {
-            if (line.Length == 0)
-            {
-                continue;
-            }
-            string[] cells = line.Split('\t');
-            if (columns == null)
-            {
-                columns = cells;
-                continue;
-            }
-            Dictionary<string, string> row = new Dictionary<string, string>();
-            for (int i = 0; i < columns.Length; i++)
-            {
-                row[columns[i]] = i < cells.Length ? cells[i] : string.Empty;
-            }
-            rows.Add(row);
-        }
-        return rows;
     }
 
     internal static int Int(Dictionary<string, string> row, string column)
