@@ -15,6 +15,19 @@ public class Packet
         this.body = body ?? new byte[0];
     }
 
+    /// <summary>
+    /// The packet of a protobuf message; a null message gives an empty body.
+    /// </summary>
+    public static Packet Of(int opcode, object message)
+    {
+        MemoryStream body = new MemoryStream();
+        if (message != null)
+        {
+            ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
+        }
+        return new Packet(opcode, body.ToArray());
+    }
+
     public int getOpcode()
     {
         return opcode;

@@ -58,12 +58,7 @@ public class PacketManager
 
     public void sendProto(int opcode, object msg = null)
     {
-        MemoryStream body = new MemoryStream();
-        if (msg != null)
-        {
-            ProtoBuf.Serializer.NonGeneric.Serialize(body, msg);
-        }
-        new Packet(opcode, body.ToArray()).Write(stream);
+        Packet.Of(opcode, msg).Write(stream);
     }
 
     public bool TryDequeue(out Packet packet)

@@ -26,14 +26,6 @@ public class EquipTests
         return choose;
     }
 
-    /// <summary>A packet from the server, handed to the facade as NetEventsDelegate does.</summary>
-    static void Push(int opcode, object message)
-    {
-        MemoryStream body = new MemoryStream();
-        ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
-        ApplicationFacade.GetInstance().SendNotification(opcode.ToString(), new Packet(opcode, body.ToArray()));
-    }
-
     [Fact]
     public void LoginFillsBagAndLeavesWornPiecesOut()
     {
@@ -96,8 +88,8 @@ public class EquipTests
     {
         using (new TestGame())
         {
-            Push(1004, new Player.HPPlayerAttr { smeltValue = owned });
-            Push(5020, new EquipOpr.HPEquipSmeltInfoRet { equipInfo = new Equip.EquipInfo { id = 1, equipId = equipId, godlyAttrId = godly }, freeRefreshTimes = 2 });
+            TestGame.Push(1004, new Player.HPPlayerAttr { smeltValue = owned });
+            TestGame.Push(5020, new EquipOpr.HPEquipSmeltInfoRet { equipInfo = new Equip.EquipInfo { id = 1, equipId = equipId, godlyAttrId = godly }, freeRefreshTimes = 2 });
             Assert.Equal(text, TestGame.Text(Forge + "/smeltValue"));
             Assert.Equal("2", TestGame.Text(Forge + "/refrashTime"));
             Assert.Equal(DataManager.Instance.GetData<equipData>(equipId).name, TestGame.Text(Forge + "/Name"));

@@ -63,9 +63,7 @@ public class MainPageTests
         using (TestGame game = Enter(out MainPage page))
         {
             game.Until(() => On(B + "LoginRewards/new_mc"), "81602");
-            MemoryStream body = new MemoryStream();
-            ProtoBuf.Serializer.Serialize(body, new Activity.HPAccLoginInfoRet { registDay = day, loginNewMcStatus = status });
-            ApplicationFacade.GetInstance().SendNotification("81602", new Packet(81602, body.ToArray()));
+            TestGame.Push(81602, new Activity.HPAccLoginInfoRet { registDay = day, loginNewMcStatus = status });
             Assert.Equal(button, On(B + "LoginRewards"));
             Assert.Equal(marker, On(B + "LoginRewards/new_mc"));
             Assert.Equal(tip, TestGame.Text(M + "button_s/DayLoginTips"));

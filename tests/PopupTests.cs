@@ -114,11 +114,9 @@ public class PopupTests
         {
             KEventArgs got = null;
             if (evt != null) ModelManager.Instance.AddModelListenner(evt, e => got = e.data ?? new KEventArgs());
-            MemoryStream body = new MemoryStream();
-            if (opcode == 6008) ProtoBuf.Serializer.Serialize(body, new RoleOpr.HPRoleBaptizeRet { roleId = 7 });
-            if (opcode == 101) ProtoBuf.Serializer.Serialize(body, new Chat.HPChatMsg { msg = "你好" });
+            object body = opcode == 6008 ? new RoleOpr.HPRoleBaptizeRet { roleId = 7 } : opcode == 101 ? new Chat.HPChatMsg { msg = "你好" } : null;
             LoadingMCManager.Instance.StartLoading(RoleCommand.LOADING_NAME);
-            Send(opcode == 6999 ? "6006" : opcode.ToString(), new Packet(opcode, body.ToArray()));
+            Send(opcode == 6999 ? "6006" : opcode.ToString(), Packet.Of(opcode, body));
             Assert.False(LoadingMCManager.Instance.IsLoading(RoleCommand.LOADING_NAME));
             Assert.Equal(evt != null, got != null);
             if (opcode == 6008) Assert.Equal(7, ((RoleOpr.HPRoleBaptizeRet)got.Get("PROTO_VO")).roleId);

@@ -137,9 +137,7 @@ public class RechargeTests
         Recharge.HPShopListSync sync = new Recharge.HPShopListSync { firstRechargeRatio = first };
         foreach (int[] i in new[] { new[] { 0, 3 }, new[] { 0, 5 }, new[] { 0, 0 }, new[] { 2, 3 } })
             sync.shopItems.Add(new Recharge.ShopItem { productId = "p", productType = i[0], ratio = i[1], gold = 120, productPrice = 12 });
-        MemoryStream body = new MemoryStream();
-        ProtoBuf.Serializer.Serialize(body, sync);
-        ApplicationFacade.GetInstance().SendNotification("16004", new Packet(16004, body.ToArray()));
+        TestGame.Push(16004, sync);
         Assert.Equal(new[] { "120", "icon_23", "3", sprite0, "￥12" }, Row(0));
         Assert.Equal(sprite1, Row(1)[3]);
         Assert.Null(Row(2)[3]);

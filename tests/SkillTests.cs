@@ -36,13 +36,6 @@ public class SkillTests
         return grid.transform.Find(i.ToString()).GetComponent<SkillItem>();
     }
 
-    static void Push(int opcode, object message)
-    {
-        MemoryStream body = new MemoryStream();
-        ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
-        ApplicationFacade.GetInstance().SendNotification(opcode.ToString(), new Packet(opcode, body.ToArray()));
-    }
-
     [Fact]
     public void LoginSyncsSkillsAndSlotLists()
     {
@@ -148,7 +141,7 @@ public class SkillTests
             Skill.HPSkillInfo info = new Skill.HPSkillInfo();
             info.roleId = ModelManager.Instance.GetModel<RoleModel>().mainRole.roleId;
             info.skillId1.Add(0);
-            Push(4002, info);
+            TestGame.Push(4002, info);
             Assert.Equal("5级\n开放", Label(ui.skillGrid, "0/LockDesc"));
         }
     }
@@ -162,10 +155,10 @@ public class SkillTests
             Player.RoleInfo merc = new Player.RoleInfo { roleId = 900, prof = 1, type = 2, starLevel = 3 };
             Skill.HPSkillInfoSync sync = new Skill.HPSkillInfoSync();
             for (int i = 0; i < 6; i++) sync.skillInfos.Add(new Skill.SkillInfo { id = 901 + i, itemId = 101 + i, roleId = 900 });
-            Push(4000, sync);
+            TestGame.Push(4000, sync);
             Skill.HPSkillInfo slots = new Skill.HPSkillInfo { roleId = 900 };
             slots.skillId1.Add(901);
-            Push(4002, slots);
+            TestGame.Push(4002, slots);
             Params p = new Params();
             p.Set("skillnum", 2); p.Set("skiltype", 2); p.Set("hasopennum", 1); p.Set("ROLEINFO", merc);
             UIManager.Instance.PopUI(AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ChangeSkill]), p);

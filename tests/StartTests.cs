@@ -175,9 +175,7 @@ public class StartTests
             Stream stream = client.GetStream();
             foreach (object message in new object[] { new Player.HPLogin { puid = puid }, new Player.HPRoleCreate { roleItemId = role, roleName = name } })
             {
-                MemoryStream body = new MemoryStream();
-                ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
-                new Packet(message is Player.HPLogin ? 1001 : 6002, body.ToArray()).Write(stream);
+                Packet.Of(message is Player.HPLogin ? 1001 : 6002, message).Write(stream);
             }
             Packet packet;
             while ((packet = Packet.Read(stream)).getOpcode() != 6003) { }

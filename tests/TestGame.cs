@@ -73,6 +73,12 @@ public sealed class TestGame : IDisposable
         Assert.Fail("timed out waiting for " + what);
     }
 
+    /// <summary>A packet from the server, handed to the facade as NetEventsDelegate does.</summary>
+    public static void Push(int opcode, object message)
+    {
+        ApplicationFacade.GetInstance().SendNotification(opcode.ToString(), Packet.Of(opcode, message));
+    }
+
     public void Frames(int count)
     {
         for (int i = 0; i < count; i++)

@@ -107,12 +107,7 @@ public class GameSession
 
     private void Send(int opcode, object message)
     {
-        MemoryStream body = new MemoryStream();
-        if (message != null)
-        {
-            ProtoBuf.Serializer.NonGeneric.Serialize(body, message);
-        }
-        new Packet(opcode, body.ToArray()).Write(stream);
+        Packet.Of(opcode, message).Write(stream);
     }
 
     private void Login(Player.HPLogin req)
