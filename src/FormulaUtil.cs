@@ -19,7 +19,7 @@ public class FormulaUtil
     /// Both tables are indexed by part - 1, so only parts 1 to 10 are in range.
     /// </summary>
     private static string[] equipPartGodlyAttr2 = { "2001", "2104", "2006", "2008", "2009", "2010", "2103", "2007", "2005", "2002" };
-    private static string[] equipPartGodlyAttr1 = { "1009", "1001", "1004", "1005", "1008", "1007", "1006", "2007", "1002", "1003" };
+    private static string[] equipPartGodlyAttr1 = { "1009", "1001", "1004", "1005", "1008", "1007", "1006", "1010", "1002", "1003" };
 
     #region 装备
     /// <summary>
@@ -195,8 +195,8 @@ public class FormulaUtil
 
         equipData ed = DataManager.Instance.GetData<equipData>(equipInfo.equipId);
 
-        long money = (int)(100 * totalExp * Math.Pow(ed.level + getEquipSwallowPartRatio(ed.part), 2));
-        long money2 = (int)(100 * totalExp2 * Math.Pow(ed.level + getEquipSwallowPartRatio(ed.part), 2));
+        long money = (long)(100 * totalExp * Math.Pow(ed.level + getEquipSwallowPartRatio(ed.part), 2));
+        long money2 = (long)(100 * totalExp2 * Math.Pow(ed.level + getEquipSwallowPartRatio(ed.part), 2));
 
         return money + money2;
     }

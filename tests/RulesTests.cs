@@ -48,12 +48,14 @@ public class RulesTests
         Assert.Equal(20000L, FormulaUtil.GetExtendsGlod(own, Equip(1)));
         List<EquipInfo> fed = new List<EquipInfo> { Equip(2, g: 1, star: 3, exp: 5), Equip(3, star: 1, g2: 1, star2: 2, exp2: 3) };
         Assert.Equal(100L * (10 + 20 + 5 + 1) * 529 + 100L * (15 + 3 + 1) * 529, FormulaUtil.GetSwallowGlod(Equip(8), fed));
+        // Past the int range: 100 * 50001 * 529 is about 2.6e9.
+        Assert.Equal(100L * 50001 * 529, FormulaUtil.GetSwallowGlod(Equip(8), new List<EquipInfo> { Equip(2, g: 1, star: 1, exp: 50000) }));
     }
 
     [Fact]
     public void GodlyAttrByPart()
     {
-        Assert.Equal(new[] { 1009, 1003, 2001, 2103 }, new[] { 1, 10, 1, 7 }.Zip(new[] { 1, 3, 2, 2 }, FormulaUtil.GetGodlyAttrIdByPart));
+        Assert.Equal(new[] { 1009, 1003, 1010, 2001, 2103, 2007 }, new[] { 1, 10, 8, 1, 7, 8 }.Zip(new[] { 1, 3, 1, 2, 2, 2 }, FormulaUtil.GetGodlyAttrIdByPart));
     }
 
     [Fact]
