@@ -31,24 +31,27 @@ public class PublicNotice : KUIContent
     {
         WWW www = new WWW(_URL_LINK);
         yield return www;
-        // The cast and indexing assume a well-formed reply; a network error or unexpected body
-        // throws inside the coroutine and the labels keep their old text.
+        // A network error or a body that is not JSON shows a notice, and the labels keep their old text.
+        if (SDKUtility.isBadReply(www)) yield break;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
         String code = data["code"].ToString();
         if ("0" == data["code"].ToString())
         {
             Hashtable con = (Hashtable)data["content"];
             ArrayList list = (ArrayList)con["noticelist"];
-            // Only the first notice in the list is shown, so an empty list throws here.
-            Hashtable item = (Hashtable)list[0];
-            title.text = item["title"].ToString();
+            // Only the first notice in the list is shown; with none, the title and notice text stay as they were.
+            Hashtable item = list.Count > 0 ? (Hashtable)list[0] : null;
+            if (item != null)
+            {
+                title.text = item["title"].ToString();
+            }
             // With any TYPE set, which here means "FromCreateRole", the maintenance tip is typed
             // out in place of the notice text.
             if (noticeParams.Get("TYPE") != null)
             {
                 showText(con["maintips"].ToString());
             }
-            else
+            else if (item != null)
             {
                 content.text = item["content"].ToString();
             }

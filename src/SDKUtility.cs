@@ -43,6 +43,7 @@ public class SDKUtility : MonoBehaviour
 	{
 		WWW www = new WWW (_URL_LINK);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		LogString(www.text);
 		Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
 		string code = data["code"].ToString ();
@@ -55,8 +56,11 @@ public class SDKUtility : MonoBehaviour
 			Debug.Log("enforceversion"+tmpcon);
 			Hashtable items = (Hashtable)con["versiondata"];
 			ArrayList list = (ArrayList)con["noticelist"];
-			Hashtable item = (Hashtable)list[0];
-			OnPublicNotice((Hashtable)list[0]);
+			if (list.Count > 0)
+			{
+				Hashtable item = (Hashtable)list[0];
+				OnPublicNotice((Hashtable)list[0]);
+			}
 			if(items != null)
 			{
 				string enforceVerStr = items["enforce"].ToString();
@@ -110,6 +114,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log ("_ss"+_url);
 		WWW www = new WWW (_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 
 
 		var data = SimpleJSON.JSONNode.Parse (www.text);
@@ -156,6 +161,7 @@ public class SDKUtility : MonoBehaviour
 	{
 		WWW www = new WWW (_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
 		Debug.Log ("postServerList");
 		Debug.Log (www.text);
@@ -199,6 +205,7 @@ public class SDKUtility : MonoBehaviour
 		WWW www = new WWW (_url);
 		Debug.Log ("postOrder url :" + _url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
 		
 		string code = data ["code"].ToString ();
@@ -301,6 +308,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log(_url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log ("postConfigure");
 		Debug.Log (www.text);
@@ -329,6 +337,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log(_url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log ("postInvitecard");
 		Debug.Log (www.text);
@@ -367,6 +376,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log(_url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log ("postinvitecardShareInfo");
 		Debug.Log (www.text);
@@ -405,6 +415,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log(_url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log ("postInvitecardShare");
 		Debug.Log (www.text);
@@ -445,6 +456,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log(_url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log (www.text);
 		string code = data ["code"].ToString ();
@@ -531,6 +543,7 @@ public class SDKUtility : MonoBehaviour
 		Debug.Log ("postFeedback url :" + _url);
 		WWW www = new WWW(_url);
 		yield return www;
+		if (isBadReply(www)) yield break;
 		Hashtable data =(Hashtable)MiniJSON.MiniJSON.jsonDecode (www.text);
 		Debug.Log ("postFeedback");
 		Debug.Log (www.text);
@@ -583,6 +596,20 @@ public class SDKUtility : MonoBehaviour
 			var data = SimpleJSON.JSONNode.Parse(www_data.text);
 			Debug.Log(www_data.text);
 		}
+	}
+
+	// A reply that is not a JSON object (no connection, or a broken body) is shown as a notice, and the
+	// request ends there.
+	public static bool isBadReply(WWW www)
+	{
+		if (MiniJSON.MiniJSON.jsonDecode(www.text) is Hashtable)
+		{
+			return false;
+		}
+		List<string> list = new List<string> ();
+		list.Add(DataManager.Instance.parseLanSymbol("@NetError"));
+		NoticeManager.Instance.PushNoticeList(list);
+		return true;
 	}
 
 	private static void LogString(string text)

@@ -26,19 +26,38 @@ public class StartTests
         }
     }
 
-    [Fact]
-    public void NoticeAtStartAndForcedUpdateOpensDownloadURL()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void NoticeAtStartAndForcedUpdateOpensDownloadURL(bool notice)
     {
         using (TestGame game = new TestGame(forceUpdate: true))
         {
+            game.Platform.NoticeContent = notice ? game.Platform.NoticeContent : null;
             game.Until(() => Find("VersionUpdatePanel(Clone)") != null, "the update panel");
-            Assert.Equal(game.Platform.NoticeContent, Text("PublicNotice(Clone)/content"));
+            Assert.Equal(game.Platform.NoticeContent, Find("PublicNotice(Clone)") == null ? null : Text("PublicNotice(Clone)/content"));
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             Engine.Click(Find("VersionUpdatePanel(Clone)/OKButton"));
             Console.SetOut(console);
             Assert.Contains("OpenURL: " + game.Platform.DownloadURL, output.ToString());
+            if (!notice)
+            {
+                game.Login();
+                game.Until(() => Find("PublicNotice(Clone)") != null && Text("PublicNotice(Clone)/content") == game.Platform.MaintainTip, "the tip");
+            }
+        }
+    }
+
+    [Fact]
+    public void PlatformOutOfReachShowsNetworkNotice()
+    {
+        using (TestGame game = new TestGame())
+        {
+            EldaRaSDK.MainServerURL = "http://127.0.0.1:" + FreePort() + "/";
+            game.Until(() => Find("Notice") != null, "the notice");
+            Assert.Equal("网络连接失败，请稍后重试", Text("Notice"));
         }
     }
 

@@ -47,7 +47,7 @@ public class PlatformServer
 	public string UpgradeText = "当前版本 {0}，请更新到 {1}。";
 	public string DownloadURL;
 	public string NoticeTitle = "公告";
-	public string NoticeContent = "欢迎来到本地测试服！所有数据只保存在内存中，服务器重启后清空。";
+	public string NoticeContent = "欢迎来到本地测试服！所有数据只保存在内存中，服务器重启后清空。"; // null: an empty notice list
 	public string MaintainTip = "服务器每周一 06:00 例行维护，维护期间无法登录，敬请谅解。";
 	public bool InviteCardModule = true;
 	public bool AppstorePay = Environment.GetEnvironmentVariable("PLATFORM_APPSTORE_PAY") == "1";
@@ -201,7 +201,7 @@ public class PlatformServer
 			case "public/init":
 				return Obj("versiondata", Obj("enforce", ForceUpdate ? "1" : "0", "version", LatestVersion,
 						"upgradetext", string.Format(UpgradeText, f["version"], LatestVersion), "downloadurl", DownloadURL),
-					"noticelist", new List<object> { Obj("title", NoticeTitle, "content", NoticeContent) },
+					"noticelist", NoticeContent == null ? new List<object>() : new List<object> { Obj("title", NoticeTitle, "content", NoticeContent) },
 					"maintips", MaintainTip);
 			case "public/token":
 				if (!accounts.TryGetValue(f["username"], out account))
