@@ -112,11 +112,11 @@ public class BaseUIContent : BaseBehaviour {
         GameObject childObject = null;
         if (paneObject == null)
         {
-            childObject = transform.Find(childName).gameObject;
+            childObject = transform.Find(childName)?.gameObject;
         }
         else
         {
-            childObject = paneObject.transform.Find(childName).gameObject;
+            childObject = paneObject.transform.Find(childName)?.gameObject;
         }
 
         if (childObject == null)

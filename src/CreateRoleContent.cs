@@ -81,14 +81,16 @@ public class CreateRoleContent : KUIContent
         int roleId = 0; ;
         roleId = GetRoleItem();
         string name = this.GetComponentInChildrenByName<UILabel>(nameLabel,"Label").text;
-        // These checks only log; the request is still sent with role 0 or an empty name.
+        // Without a role or a name nothing is sent.
         if (roleId == 0)
         {
             Debug.LogError("请选择职业");
+            return;
         }
         if (string.IsNullOrEmpty(name))
         {
             Debug.LogError("姓名不能为空");
+            return;
         }
         Player.HPRoleCreate req = new Player.HPRoleCreate();
         req.roleItemId = roleId;

@@ -16,6 +16,7 @@ public class MD5
 
         MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
         byte[] MD5Bytes = md5.ComputeHash(encrBytes);
+        md5.Clear();
 
         string md5_result = "";
 

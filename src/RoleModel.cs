@@ -24,14 +24,14 @@ public class RoleModel : BaseModel
     {
         set
         {
-            // Only when the list is null is the incoming list adopted, and then the loop below
-            // edits that same list while iterating it.
+            // Only when the list is null is the incoming list adopted. The loop walks a copy, since it
+            // edits roleInfos, which may be that same list.
             if (roleInfos == null)
             {
                 roleInfos = value;
             }
 
-            foreach (var item in value)
+            foreach (var item in new List<RoleInfo>(value))
             {
                 if (item.type == 1)
                 {

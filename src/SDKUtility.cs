@@ -257,7 +257,7 @@ public class SDKUtility : MonoBehaviour
 		json["nickname"] = EldaRaSDK.NickName;
 		json["level"] = EldaRaSDK.RoleLevel;
 		json["areaid"] = EldaRaSDK.AreaId;
-		json["areaid"] = EldaRaSDK.AreaName;
+		json["areaname"] = EldaRaSDK.AreaName;
 		LogString ("------json-------" + json.ToString());
 		string infoStr = EldaRaSDK.UserId +",";
 		infoStr += EldaRaSDK.NickName+",";

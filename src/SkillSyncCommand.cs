@@ -41,6 +41,7 @@ public class SkillSyncCommand : MacroCommand
 		}
 		catch( Exception ex )
 		{
+			UnityEngine.Debug.LogError(ex);
 		}
 		
 		// Runs even if decoding or applying fails, so the loading indicator always closes.

@@ -119,6 +119,7 @@ public class SkillUIContent : KUIContent
 			// type.
 			if( _skillsByRoleId == null ) 
 			{
+				openSkillNum = 0;
 				return;
 			}
 
