@@ -49,18 +49,16 @@ public class MainPage : BaseUIContent
 
 	private void Awake()
 	{
-		// Cached so the later FindChild lookups share one transform reference.
-		Transform transform = base.transform;
 		this.toggleList = new List<UIToggle>();
-		this.toggleList.Add(base.transform.Find("middle_buttons/teamwork").GetComponent<UIToggle>());
-		this.expBar = base.transform.Find("Head_buttons/info2/exp/bg").GetComponent<UISlider>();
+		this.toggleList.Add(transform.Find("middle_buttons/teamwork").GetComponent<UIToggle>());
+		this.expBar = transform.Find("Head_buttons/info2/exp/bg").GetComponent<UISlider>();
 		// Attribute refreshes redraw the level, currency, VIP, name and experience labels through
 		// UpdateView.
-		ModelManager.Instance.AddModelListenner("ConsumCommand.ATTRIBUTE_REFRASH", new KEventDispatcher<string>.CallBack(this.UpdateView));
-		ModelManager.Instance.kDispatcher.AddEventListener(DailyGiftPanel.MissionUpdata, new KEventDispatcher<string>.CallBack(this.ShowGiftHint));
-		ModelManager.Instance.kDispatcher.AddEventListener(MailModel.MAIL_REFRESH, new KEventDispatcher<string>.CallBack(this.ShowMailHint));
-		ModelManager.Instance.kDispatcher.AddEventListener(RechargeCommand.FIRST_RECHARGE_ICON, new KEventDispatcher<string>.CallBack(this.firstRechargeShow));
-		ModelManager.Instance.kDispatcher.AddEventListener(RewardCommand.FIRST_RECHARGE_GIFT, new KEventDispatcher<string>.CallBack(this.CheckFirstGiftShowState));
+		ModelManager.Instance.AddModelListenner("ConsumCommand.ATTRIBUTE_REFRASH", this.UpdateView);
+		ModelManager.Instance.kDispatcher.AddEventListener(DailyGiftPanel.MissionUpdata, this.ShowGiftHint);
+		ModelManager.Instance.kDispatcher.AddEventListener(MailModel.MAIL_REFRESH, this.ShowMailHint);
+		ModelManager.Instance.kDispatcher.AddEventListener(RechargeCommand.FIRST_RECHARGE_ICON, this.firstRechargeShow);
+		ModelManager.Instance.kDispatcher.AddEventListener(RewardCommand.FIRST_RECHARGE_GIFT, this.CheckFirstGiftShowState);
 		this.noticeButton = transform.FindChild("Head_buttons/buttons_s/PublicNoticeBtn").GetComponent<UIButton>();
 		this.noticeHint = this.noticeButton.transform.FindChild("new_mc").gameObject;
 		this.mailButton = transform.FindChild("button_s/youjian").GetComponent<UIButton>();
@@ -74,12 +72,12 @@ public class MainPage : BaseUIContent
 		this.firstRechargeIcon = transform.Find("Head_buttons/buttons_s/FirstRecharge").gameObject;
 		HintUtility.InitializeHint(this.noticeHint, "FirstClickNotice");
 		HintUtility.InitializeHint(this.smeltHint, "FirstClickSmelt");
-		UIEventListener.Get(this.noticeButton.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnNoticeButtonClick);
-		UIEventListener.Get(this.mailButton.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnMailButtonClick);
-		UIEventListener.Get(this.giftButton.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnGiftButtonClick);
+		UIEventListener.Get(this.noticeButton.gameObject).onClick = this.OnNoticeButtonClick;
+		UIEventListener.Get(this.mailButton.gameObject).onClick = this.OnMailButtonClick;
+		UIEventListener.Get(this.giftButton.gameObject).onClick = this.OnGiftButtonClick;
 		// The new-player gift hand shows only at level 3 or below and only while guide step 1 is
 		// reported as -1 by HasStep.
-		if (base.GetModel<RoleModel>().mainRole.level <= 3 && GuideManager.Instance.HasStep(1) == -1)
+		if (GetModel<RoleModel>().mainRole.level <= 3 && GuideManager.Instance.HasStep(1) == -1)
 		{
 			GameUtil.UpdateActive2Object(this.NewGiftHand, true);
 		}
@@ -89,10 +87,10 @@ public class MainPage : BaseUIContent
 		}
 		GameUtil.UpdateActive2Object(this.firstRechargeIcon, true);
 		// The system notice popup opens every time this page wakes.
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.SystemNotice], false);
-		UIManager.Instance.PopUI(array, null);
-		ModelManager.Instance.kDispatcher.AddEventListener("SHOW_LOGIN_REWARDS_NEW_MC", new KEventDispatcher<string>.CallBack(this.showLoginRewardsNewMc));
-		ModelManager.Instance.kDispatcher.AddEventListener("NEW_PLAYER_ACT_TIPS", new KEventDispatcher<string>.CallBack(this.showNewPlayerActTips));
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.SystemNotice], false);
+		UIManager.Instance.PopUI(popupObj, null);
+		ModelManager.Instance.kDispatcher.AddEventListener("SHOW_LOGIN_REWARDS_NEW_MC", this.showLoginRewardsNewMc);
+		ModelManager.Instance.kDispatcher.AddEventListener("NEW_PLAYER_ACT_TIPS", this.showNewPlayerActTips);
 		// Called directly once so the day-login tip is filled without waiting for the event.
 		this.showNewPlayerActTips(null);
 		// These requests ask the server for state whose replies raise the events registered above,
@@ -112,8 +110,8 @@ public class MainPage : BaseUIContent
 		int registDay = GetActivityCommand.registDay;
 		if (0 < registDay && registDay < 9)
 		{
-			activityDayLoginData data = DataManager.Instance.GetData<activityDayLoginData>((long)registDay);
-			base.transform.Find("button_s/DayLoginTips").GetComponent<UILabel>().text = data.desc;
+			activityDayLoginData data = DataManager.Instance.GetData<activityDayLoginData>(registDay);
+			transform.Find("button_s/DayLoginTips").GetComponent<UILabel>().text = data.desc;
 		}
 	}
 
@@ -136,16 +134,12 @@ public class MainPage : BaseUIContent
 		List<Mission.HPMissionInfo> list = args.data.Get("itemlist") as List<Mission.HPMissionInfo>;
 		if (list != null)
 		{
-			using (List<Mission.HPMissionInfo>.Enumerator enumerator = list.GetEnumerator())
+			foreach (Mission.HPMissionInfo current in list)
 			{
-				while (enumerator.MoveNext())
+				if (current.tag == true)
 				{
-					Mission.HPMissionInfo current = enumerator.Current;
-					if (current.tag == true)
-					{
-						this.giftHint.gameObject.SetActive(true);
-						return;
-					}
+					this.giftHint.gameObject.SetActive(true);
+					return;
 				}
 			}
 		}
@@ -169,21 +163,21 @@ public class MainPage : BaseUIContent
 	private void OnNoticeButtonClick(GameObject go)
 	{
 		HintUtility.HideHint(this.noticeHint, "FirstClickNotice", false, string.Empty, string.Empty);
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice], false);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice], false);
 		Params param = new Params();
-		UIManager.Instance.PopUI(array, param);
+		UIManager.Instance.PopUI(popupObj, param);
 	}
 
 	private void OnMailButtonClick(GameObject go)
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.MailView], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.MailView], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	private void OnGiftButtonClick(GameObject go)
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.DailyGiftUI], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.DailyGiftUI], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	private void Update()
@@ -194,20 +188,19 @@ public class MainPage : BaseUIContent
 	{
 		// The HasEventListener checks keep listeners from being registered twice, since Awake
 		// already adds these two and show can run again after hide removed them.
-		if (!ModelManager.Instance.kDispatcher.HasEventListener("SHOW_LOGIN_REWARDS_NEW_MC", new KEventDispatcher<string>.CallBack(this.showLoginRewardsNewMc)))
+		if (!ModelManager.Instance.kDispatcher.HasEventListener("SHOW_LOGIN_REWARDS_NEW_MC", this.showLoginRewardsNewMc))
 		{
-			ModelManager.Instance.kDispatcher.AddEventListener("SHOW_LOGIN_REWARDS_NEW_MC", new KEventDispatcher<string>.CallBack(this.showLoginRewardsNewMc));
+			ModelManager.Instance.kDispatcher.AddEventListener("SHOW_LOGIN_REWARDS_NEW_MC", this.showLoginRewardsNewMc);
 		}
-		if (!ModelManager.Instance.kDispatcher.HasEventListener(MailModel.MAIL_REFRESH, new KEventDispatcher<string>.CallBack(this.ShowMailHint)))
+		if (!ModelManager.Instance.kDispatcher.HasEventListener(MailModel.MAIL_REFRESH, this.ShowMailHint))
 		{
-			ModelManager.Instance.kDispatcher.AddEventListener(MailModel.MAIL_REFRESH, new KEventDispatcher<string>.CallBack(this.ShowMailHint));
+			ModelManager.Instance.kDispatcher.AddEventListener(MailModel.MAIL_REFRESH, this.ShowMailHint);
 		}
-		PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
 		// Before the player info model is initialised, the view is drawn later when
 		// "UserInfoAssmebli_M" fires rather than now, so labels are not filled from empty data.
 		if (!ModelManager.Instance.GetModel<PlayerBasicInfoModel>().IsInit)
 		{
-			ModelManager.Instance.AddModelListenner("UserInfoAssmebli_M", new KEventDispatcher<string>.CallBack(this.UpdateView));
+			ModelManager.Instance.AddModelListenner("UserInfoAssmebli_M", this.UpdateView);
 		}
 		else
 		{
@@ -221,22 +214,22 @@ public class MainPage : BaseUIContent
 	/// </summary>
 	private void showLoginRewardsNewMc(KBaseEvent<string, KEventArgs> args)
 	{
-		int num = (int)args.data.Get("loginNewMcStatus");
-		GameObject gameObject;
-		if (num == 0)
+		int status = (int)args.data.Get("loginNewMcStatus");
+		GameObject target;
+		if (status == 0)
 		{
-			gameObject = base.transform.Find("Head_buttons/buttons_s/LoginRewards").gameObject;
-			GameUtil.UpdateActive2Object(gameObject, false);
+			target = transform.Find("Head_buttons/buttons_s/LoginRewards").gameObject;
+			GameUtil.UpdateActive2Object(target, false);
 		}
-		else if (num == 1)
+		else if (status == 1)
 		{
-			gameObject = base.transform.Find("Head_buttons/buttons_s/LoginRewards/new_mc").gameObject;
-			GameUtil.UpdateActive2Object(gameObject, false);
+			target = transform.Find("Head_buttons/buttons_s/LoginRewards/new_mc").gameObject;
+			GameUtil.UpdateActive2Object(target, false);
 		}
 		else
 		{
-			gameObject = base.transform.Find("Head_buttons/buttons_s/LoginRewards/new_mc").gameObject;
-			GameUtil.UpdateActive2Object(gameObject, true);
+			target = transform.Find("Head_buttons/buttons_s/LoginRewards/new_mc").gameObject;
+			GameUtil.UpdateActive2Object(target, true);
 		}
 	}
 
@@ -251,16 +244,16 @@ public class MainPage : BaseUIContent
 	public void UpdateView(KBaseEvent<string, KEventArgs> args)
 	{
 		PlayerBasicInfoModel model = ModelManager.Instance.GetModel<PlayerBasicInfoModel>();
-		RoleModel model2 = ModelManager.Instance.GetModel<RoleModel>();
-		this.levelLabel.text = "等级：" + model2.mainRole.level + "级";
+		RoleModel roleModel = ModelManager.Instance.GetModel<RoleModel>();
+		this.levelLabel.text = "等级：" + roleModel.mainRole.level + "级";
 		this.goldLabel.text = model.getCoin().ToString();
 		this.dimondLabel.text = model.getGold().ToString();
 		this.vipLabel.text = "VIP" + model.getVipLevel().ToString();
-		this.nameLabel.text = model2.getMainRoleName();
+		this.nameLabel.text = roleModel.getMainRoleName();
 		// Fill ratio is current exp over the exp in the table row for the current level; for
 		// example 250 of 1000 gives 0.25. A zero table value gives infinity or NaN rather than an
 		// exception, because the division is float.
-		this.expBar.value = (float)model2.mainRole.exp / (float)DataManager.Instance.GetData<roleLevelExpData>((long)((ulong)model2.mainRole.level)).exp;
+		this.expBar.value = (float)roleModel.mainRole.exp / (float)DataManager.Instance.GetData<roleLevelExpData>(roleModel.mainRole.level).exp;
 	}
 
 	/// <summary>
@@ -292,60 +285,60 @@ public class MainPage : BaseUIContent
 	/// </summary>
 	public override void hide()
 	{
-		if (ModelManager.Instance.kDispatcher.HasEventListener("UserInfoAssmebli_M", new KEventDispatcher<string>.CallBack(this.UpdateView)))
+		if (ModelManager.Instance.kDispatcher.HasEventListener("UserInfoAssmebli_M", this.UpdateView))
 		{
-			ModelManager.Instance.kDispatcher.RemoveEventListener("UserInfoAssmebli_M", new KEventDispatcher<string>.CallBack(this.UpdateView));
+			ModelManager.Instance.kDispatcher.RemoveEventListener("UserInfoAssmebli_M", this.UpdateView);
 		}
-		if (ModelManager.Instance.kDispatcher.HasEventListener(MailModel.MAIL_REFRESH, new KEventDispatcher<string>.CallBack(this.ShowMailHint)))
+		if (ModelManager.Instance.kDispatcher.HasEventListener(MailModel.MAIL_REFRESH, this.ShowMailHint))
 		{
-			ModelManager.Instance.kDispatcher.RemoveEventListener(MailModel.MAIL_REFRESH, new KEventDispatcher<string>.CallBack(this.ShowMailHint));
+			ModelManager.Instance.kDispatcher.RemoveEventListener(MailModel.MAIL_REFRESH, this.ShowMailHint);
 		}
-		if (ModelManager.Instance.kDispatcher.HasEventListener("SHOW_LOGIN_REWARDS_NEW_MC", new KEventDispatcher<string>.CallBack(this.showLoginRewardsNewMc)))
+		if (ModelManager.Instance.kDispatcher.HasEventListener("SHOW_LOGIN_REWARDS_NEW_MC", this.showLoginRewardsNewMc))
 		{
-			ModelManager.Instance.kDispatcher.RemoveEventListener("SHOW_LOGIN_REWARDS_NEW_MC", new KEventDispatcher<string>.CallBack(this.showLoginRewardsNewMc));
+			ModelManager.Instance.kDispatcher.RemoveEventListener("SHOW_LOGIN_REWARDS_NEW_MC", this.showLoginRewardsNewMc);
 		}
 	}
 
 	public void OnClickBySmelt()
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.SmeltView], false);
-		UIManager.Instance.PopUI(array, null);
-		HintUtility.HideHint(this.smeltHint, "FirstClickSmelt", true, base.GetLangValue("@SmeltIntroTitle"), base.GetLangValue("@SmeltIntroContent"));
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.SmeltView], false);
+		UIManager.Instance.PopUI(popupObj, null);
+		HintUtility.HideHint(this.smeltHint, "FirstClickSmelt", true, GetLangValue("@SmeltIntroTitle"), GetLangValue("@SmeltIntroContent"));
 	}
 
 	public void OnClickByAccount()
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.AccountView], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.AccountView], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	public void OnRechargeClick()
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.RechargeView], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.RechargeView], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	public void OnClickByShop()
 	{
 		Params param = new Params();
 		param.Set("ID", MainContain.SceneType.ShopId);
-		base.SendNotification("MainContainMediator.CHANGE_SCENE", param);
+		SendNotification("MainContainMediator.CHANGE_SCENE", param);
 	}
 
 	public void OnClickByArena()
 	{
 		// Players with a fight value below 1000 get a notice instead of entering the arena.
-		if (base.GetModel<RoleModel>().mainRole.fight < 1000)
+		if (GetModel<RoleModel>().mainRole.fight < 1000)
 		{
 			List<string> list = new List<string>();
-			list.Add(base.GetLangValue("@AreaFightValue"));
+			list.Add(GetLangValue("@AreaFightValue"));
 			NoticeManager.Instance.PushNoticeList(list);
 		}
 		else
 		{
 			Params param = new Params();
 			param.Set("ID", MainContain.SceneType.ArenaId);
-			base.SendNotification("MainContainMediator.CHANGE_SCENE", param);
+			SendNotification("MainContainMediator.CHANGE_SCENE", param);
 		}
 	}
 
@@ -353,13 +346,13 @@ public class MainPage : BaseUIContent
 	{
 		Params param = new Params();
 		param.Set("ID", MainContain.SceneType.TeamBattleMainId);
-		base.SendNotification("MainContainMediator.CHANGE_SCENE", param);
+		SendNotification("MainContainMediator.CHANGE_SCENE", param);
 	}
 
 	public void OnClickByActivity()
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ActivityMain], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ActivityMain], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	public void OnClickByAlliance()
@@ -373,7 +366,7 @@ public class MainPage : BaseUIContent
 	{
 		Params param = new Params();
 		param.Set("ID", MainContain.SceneType.Ranking);
-		base.SendNotification("MainContainMediator.CHANGE_SCENE", param);
+		SendNotification("MainContainMediator.CHANGE_SCENE", param);
 	}
 
 	public void OnClickChatConten()
@@ -381,7 +374,7 @@ public class MainPage : BaseUIContent
 		Params param = new Params();
 		param.Set("ID", MainContain.SceneType.BattleId);
 		param.Set("ShowChatView", true);
-		base.SendNotification("MainContainMediator.CHANGE_SCENE", param);
+		SendNotification("MainContainMediator.CHANGE_SCENE", param);
 	}
 
 	/// <summary>
@@ -390,11 +383,11 @@ public class MainPage : BaseUIContent
 	/// </summary>
 	public void OnFetchGift()
 	{
-		if (!base.GetModel<PlayerBasicInfoModel>().IsFetchGift())
+		if (!GetModel<PlayerBasicInfoModel>().IsFetchGift())
 		{
-			Reward.HPFetchGift hPFetchGift = new Reward.HPFetchGift();
-			hPFetchGift.giftId = 1u;
-			this.packetManager.sendProto(205, hPFetchGift);
+			Reward.HPFetchGift fetchGift = new Reward.HPFetchGift();
+			fetchGift.giftId = 1;
+			this.packetManager.sendProto(205, fetchGift);
 			GameUtil.UpdateActive2Object(this.NewGiftHand, false);
 			GuideManager.Instance.EndStep(1, 1);
 		}
@@ -402,20 +395,20 @@ public class MainPage : BaseUIContent
 
 	public void OnFirstRechargeClick()
 	{
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.RechargeView], false);
-		UIManager.Instance.PopUI(array, null);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.RechargeView], false);
+		UIManager.Instance.PopUI(popupObj, null);
 	}
 
 	public void OnLoginRewardsClick()
 	{
 		// Login rewards open with the activity entry stored under id 27000, and "mainPage" marks
 		// that they were opened from this screen.
-		ActivityMainItemData activityMainItemData = DataManager.Instance.GetData<ActivityMainItemData>(27000L);
+		ActivityMainItemData activityMainItemData = DataManager.Instance.GetData<ActivityMainItemData>(27000);
 		Params param = new Params();
 		param.Set("ActivityMaindata", activityMainItemData);
 		param.Set("mainPage", true);
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.LoginReward], false);
-		UIManager.Instance.PopUI(array, param);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.LoginReward], false);
+		UIManager.Instance.PopUI(popupObj, param);
 	}
 
 	public void OnGetFirstRechargeGift()
@@ -425,7 +418,7 @@ public class MainPage : BaseUIContent
 		param.Set("giftBagId", 4);
 		param.Set("status", model.FirstRechargeGiftFlag);
 		param.Set("showItems", model.GetFirstRechargeGiftInfo());
-		GameObject array = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.popVIPwindows], false);
-		UIManager.Instance.PopUI(array, param);
+		GameObject popupObj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.popVIPwindows], false);
+		UIManager.Instance.PopUI(popupObj, param);
 	}
 }
