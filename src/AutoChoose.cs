@@ -21,8 +21,6 @@ public class AutoChoose : MonoBehaviour
     public void onAutoChooseClick()
     {
         EquipModel model = ModelManager.Instance.GetModel<EquipModel>();
-        EquipOpr.HPEquipSmelt _HPEquipSmelt = new EquipOpr.HPEquipSmelt();
-        
         // Takes the equipment query result in descending order and keeps at most the first 6
         // items.
         choosedEquip = model.getEquipByPartAndProfToQuality(-1,0,EquipModel.SortType.DESC);

@@ -24,7 +24,7 @@ public class BaseData
         }
         try
         {
-            return item[name] != String.Empty ? int.Parse(item[name].ToString()) : 0;
+            return item[name] != String.Empty ? int.Parse(item[name]) : 0;
         }
         catch (Exception)
         {
@@ -39,7 +39,7 @@ public class BaseData
             return 0;
         }
         // Empty gives 0. Other non-numbers throw.
-        return item[name] != String.Empty ? byte.Parse(item[name].ToString()) : (byte)0;
+        return item[name] != String.Empty ? byte.Parse(item[name]) : (byte)0;
     }
     protected short ReadShort(string name)
     {
@@ -59,7 +59,7 @@ public class BaseData
             UnityEngine.Debug.LogError(name + "attribute not found");
             return 0;
         }
-        return long.Parse(item[name].ToString());
+        return long.Parse(item[name]);
     }
     protected bool ReadBool(string name)
     {
@@ -69,7 +69,7 @@ public class BaseData
             return false;
         }
         // Only exactly "1" is true. Any other value reads as false.
-        return item[name] == "1" ? true : false;
+        return item[name] == "1";
     }
     protected string ReadString(string name)
     {
@@ -87,7 +87,7 @@ public class BaseData
             UnityEngine.Debug.LogError(name + "attribute not found");
             return 0;
         }
-        return float.Parse(item[name].ToString());
+        return float.Parse(item[name]);
     }
 
 

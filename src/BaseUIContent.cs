@@ -292,7 +292,7 @@ public class BaseUIContent : BaseBehaviour {
     public void SendProto(HP.code opcode, object proto)
     {
         // The loading indicator is keyed by the opcode name and started before the send.
-        LoadingMCManager.Instance.StartLoading(opcode.ToString().ToString());
+        LoadingMCManager.Instance.StartLoading(opcode.ToString());
         packetManager.sendProto((int)opcode, proto);
     } 
 }

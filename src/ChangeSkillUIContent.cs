@@ -80,8 +80,6 @@ public class ChangeSkillUIContent : KUIContent
 		List<int> changeSkills = null;
 		int roleStarLv = 0 ;
 
-		int len = skillInfos.Count ;
-
 		if (roleInfo.roleId == rolemodel.mainRole.roleId) 
 		{
 			switch( skillType )

@@ -31,10 +31,10 @@ public class CreateRoleContent : KUIContent
 
         // Each name table entry holds a JSON array; entries 1 and 2 supply the first and middle
         // parts, 3 and 4 the last part by class.
-        first_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(1).value.ToString());
-        middle_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(2).value.ToString());
-        second_name_arr1 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(3).value.ToString());
-        second_name_arr2 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(4).value.ToString());
+        first_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(1).value);
+        middle_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(2).value);
+        second_name_arr1 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(3).value);
+        second_name_arr2 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(4).value);
 
         GameObject obj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice]);
         Params preParam = new Params();
@@ -78,8 +78,7 @@ public class CreateRoleContent : KUIContent
 
     public void OnCreateRole()
     {
-        int roleId = 0; ;
-        roleId = GetRoleItem();
+        int roleId = GetRoleItem();
         string name = this.GetComponentInChildrenByName<UILabel>(nameLabel,"Label").text;
         // Without a role or a name nothing is sent.
         if (roleId == 0)

@@ -51,7 +51,7 @@ public class EquipBuildingUIContent : EquipPanel
     }
 	private void UpdateInfo()
 	{
-		equipData data = (equipData)dataManager.GetData<equipData>(equipInfo.equipId);
+		equipData data = dataManager.GetData<equipData>(equipInfo.equipId);
 		refrashTime.text = smeltInfoRet.freeRefreshTimes.ToString ();
         string value = string.Empty;
         // Pieces with a godly id need a fixed 5000. Other pieces use the config forgeSmeltNeed

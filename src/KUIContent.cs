@@ -25,16 +25,14 @@ public class KUIContent :BaseUIContent
         {
             Transform targetTransform = gameTransform.GetChild(i);
 
-            if (targetTransform.transform.childCount > 0)
+            if (targetTransform.childCount > 0)
             {
                 IteraterUILabel(targetTransform);
             }
 
             ReplaceUILabel(targetTransform);
-            targetTransform = null;
         }
         ReplaceUILabel(gameTransform);
-        gameTransform = null;
     }
 
     public void ReplaceUILabel(Transform replaceObject)

@@ -47,10 +47,10 @@ public class NewCreateRoleContent : KUIContent
         HOTween.To(selectedRole, 0.8f, roleScale);
 
   
-        first_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(1).value.ToString());
-        middle_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(2).value.ToString());
-        second_name_arr1 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(3).value.ToString());
-        second_name_arr2 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(4).value.ToString());
+        first_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(1).value);
+        middle_name_arr = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(2).value);
+        second_name_arr1 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(3).value);
+        second_name_arr2 = (System.Collections.ArrayList)MiniJSON.MiniJSON.jsonDecode(DataManager.Instance.GetData<nameLibData>(4).value);
 
         GameObject obj = AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.PublicNotice]);
         Params preParam = new Params();
@@ -148,8 +148,7 @@ public class NewCreateRoleContent : KUIContent
 
     public void OnCreateRole()
     {
-        int roleId = 0; ;
-        roleId = selectRoleIndex;
+        int roleId = selectRoleIndex;
         string name = this.GetComponentInChildrenByName<UILabel>(nameLabel,"Label").text;
         // Without a role or a name nothing is sent.
         if (roleId == 0)

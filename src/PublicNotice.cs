@@ -34,7 +34,6 @@ public class PublicNotice : KUIContent
         // A network error or a body that is not JSON shows a notice, and the labels keep their old text.
         if (SDKUtility.isBadReply(www)) yield break;
         Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-        String code = data["code"].ToString();
         if ("0" == data["code"].ToString())
         {
             Hashtable con = (Hashtable)data["content"];
@@ -76,14 +75,12 @@ public class PublicNotice : KUIContent
     {
         noticeParams = param;
         base.show(param);
-        String str = String.Empty;
         // A TYPE other than "FromCreateRole" carries its own title and text and needs no server
         // request; no TYPE, or "FromCreateRole", loads from the server.
         if (param.Get("TYPE") != null && param.Get("TYPE").ToString() != "FromCreateRole")
         {
             title.text = param.Get("title").ToString();
-            str = param.Get("text").ToString();
-            content.text = str;
+            content.text = param.Get("text").ToString();
         }
         else
         {

@@ -23,16 +23,16 @@ public class RechargeCommand : PureMVC.Patterns.MacroCommand
 		switch (10000 + op)
 		{
 			case 16004:
-				Recharge.HPShopListSync hPShopListSync = ProtoBuf.Serializer.Deserialize<Recharge.HPShopListSync>(stream);
+				Recharge.HPShopListSync shopListSync = ProtoBuf.Serializer.Deserialize<Recharge.HPShopListSync>(stream);
 				
 				KEventArgs e = new KEventArgs();
-				e.data["items"] = hPShopListSync.shopItems;
-				e.data["firstRechargeRatio"] = hPShopListSync.firstRechargeRatio;
+				e.data["items"] = shopListSync.shopItems;
+				e.data["firstRechargeRatio"] = shopListSync.firstRechargeRatio;
 				ModelManager.Instance.kDispatcher.Dispach(RECHARGE_INFO, e);
 
 				// Runs after RECHARGE_INFO so listeners for the shop list are notified before the
 				// first-recharge icon state.
-				checkFirstRecharge(hPShopListSync.shopItems, hPShopListSync.firstRechargeRatio);
+				checkFirstRecharge(shopListSync.shopItems, shopListSync.firstRechargeRatio);
 
 				break;
 		}

@@ -16,7 +16,7 @@ public class RegestDayCommand : MacroCommand
         // used.
         try
         {
-            var data = ProtoBuf.Serializer.Deserialize<Activity.HPRegisterCycleRet>(stream);
+            ProtoBuf.Serializer.Deserialize<Activity.HPRegisterCycleRet>(stream);
         }
         catch (System.Exception)
         {

@@ -46,9 +46,6 @@ public class SDKUtility : MonoBehaviour
 		if (isBadReply(www)) yield break;
 		LogString(www.text);
 		Hashtable data = (Hashtable)MiniJSON.MiniJSON.jsonDecode(www.text);
-		string code = data["code"].ToString ();
-		
-
 		if ("0" == data["code"].ToString()) {
 
 			Hashtable con = (Hashtable)data["content"];
@@ -58,7 +55,6 @@ public class SDKUtility : MonoBehaviour
 			ArrayList list = (ArrayList)con["noticelist"];
 			if (list.Count > 0)
 			{
-				Hashtable item = (Hashtable)list[0];
 				OnPublicNotice((Hashtable)list[0]);
 			}
 			if(items != null)

@@ -18,7 +18,7 @@ public class SeeOtherPlayerInfo : BaseCommand
         // The body must be Params holding a boxed int under "ID". Unboxing a missing value or
         // another type throws.
         viewOtherPropertyInfo.playerId = (int)_params.Get("ID");
-        packetManager.sendProto((ushort)HP.code.SEE_OTHER_PLAYER_INFO_C, viewOtherPropertyInfo);
+        packetManager.sendProto((int)HP.code.SEE_OTHER_PLAYER_INFO_C, viewOtherPropertyInfo);
         // Loading is keyed by the same opcode name that is sent.
         LoadingMCManager.Instance.StartLoading(HP.code.SEE_OTHER_PLAYER_INFO_C.ToString());
     }

@@ -42,8 +42,8 @@ public class ServerItem : KUIContent
 		PlayerPrefs.SetInt("ServerPortKey", itemInfo.port);
 		KEventArgs e = new KEventArgs();
 		e.Set ("serverName",itemInfo.serverName);
-		EldaRaSDK.AreaId = itemInfo.serverId.ToString();
-		EldaRaSDK.AreaName = itemInfo.serverName.ToString();
+		EldaRaSDK.AreaId = itemInfo.serverId;
+		EldaRaSDK.AreaName = itemInfo.serverName;
 		MessegeCenter.Instance.Dispach("LoginUIContent.SelectItem",e);
 		MessegeCenter.Instance.Dispach(ServerList.CloseMenu,e);
 

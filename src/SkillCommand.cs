@@ -42,7 +42,7 @@ public class SkillCommand : MacroCommand {
 				_skillModel.addSkill(_skill);
 			}
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
 				
 		}
