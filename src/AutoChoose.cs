@@ -40,7 +40,7 @@ public class AutoChoose : MonoBehaviour
 
         EquipOpr.HPEquipSmelt para = new EquipOpr.HPEquipSmelt();
 
-        int resend = 0;
+        int warning = 0;
         int excnt = 0;
         equipData eqdata;
         Player.RoleInfo roleInfo = ModelManager.Instance.GetModel<RoleModel>().mainRole;
@@ -54,25 +54,25 @@ public class AutoChoose : MonoBehaviour
 			excnt ++;
             para.equipId.Add( eqinfo.id );
             eqdata = DataManager.Instance.GetData<equipData>(eqinfo.equipId);
-            // The level warning takes precedence. Once resend is 1, the quality check below no
+            // The level warning takes precedence. Once warning is 1, the quality check below no
             // longer applies.
             if (eqdata.level > roleInfo.level + 10) 
             {
-                resend = 1; //等级差距大于10级
+                warning = 1; //等级差距大于10级
             }
-            if (resend == 0 && eqdata.quality == 5) 
+            if (warning == 0 && eqdata.quality == 5) 
             {
-                resend = 2; //包含红色装备
+                warning = 2; //包含红色装备
             }
         }
 
         if (para.equipId.Count > 0) 
         {
-            if (resend == 0) 
+            if (warning == 0) 
             {
                 PacketManager.getInstance().sendProto( 5019, para );
             }
-            else if (resend == 1) 
+            else if (warning == 1) 
             {
                 Params param = new Params();
                 param.Set("title", DataManager.Instance.parseLanSymbol("@ConfirmToRefresh_Title"));
@@ -88,7 +88,7 @@ public class AutoChoose : MonoBehaviour
                 ApplicationFacade.GetInstance().SendNotification("ShowConfirmPanel",param);
 
             }
-            else if (resend == 2) 
+            else if (warning == 2) 
             {
                 Params param = new Params();
                 param.Set("title", DataManager.Instance.parseLanSymbol("@ConfirmToRefresh_Title"));

@@ -251,7 +251,7 @@ public class BaseUIContent : BaseBehaviour {
         return ModelManager.Instance.GetModel<T>();
     }
 
-    private long lastClickData = 0;
+    private long lastClickTime = 0;
 
     //关联发送NGUI单击事件给预制，触发预制对于事件的响应
     public void OnClick()
@@ -260,10 +260,10 @@ public class BaseUIContent : BaseBehaviour {
         // Clicks within 250 ms of the last accepted click are dropped. For example, after a click
         // at 1000 ms, one at 1200 ms is ignored and one at 1300 ms passes. A value of 0 means no
         // click yet, so the first click always passes.
-        if (lastClickData != 0 && currentClickTime - lastClickData < 250) {
+        if (lastClickTime != 0 && currentClickTime - lastClickTime < 250) {
             return;
         }
-        lastClickData = currentClickTime;
+        lastClickTime = currentClickTime;
     	KEventArgs args = new KEventArgs ();
 		args.Set ("TARGET", this);
 		Dispach ("KUIEvent.CLICK_EVENT", args);

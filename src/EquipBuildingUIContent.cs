@@ -56,9 +56,9 @@ public class EquipBuildingUIContent : EquipPanel
         string value = string.Empty;
         // Pieces with a godly id need a fixed 5000. Other pieces use the config forgeSmeltNeed
         // value.
-        int smeltinfo = (EquipModel.GetGodlyId(equipInfo) > 0)?5000:data.forgeSmeltNeed;
+        int smeltNeed = (EquipModel.GetGodlyId(equipInfo) > 0)?5000:data.forgeSmeltNeed;
 
-        if (this.GetModel<PlayerBasicInfoModel>().getSmeltValue()>= smeltinfo)
+        if (this.GetModel<PlayerBasicInfoModel>().getSmeltValue()>= smeltNeed)
         {
 			value = "[00ff00]";
 		}
@@ -66,7 +66,7 @@ public class EquipBuildingUIContent : EquipPanel
 		{
 			value = "[ff0000]";
 		}
-        smeltValue.text = value +  GetLangValueByParams("@CurrentOwnInfo", new string[] { smeltinfo.ToString(), this.GetModel<PlayerBasicInfoModel>().getSmeltValue().ToString() });
+        smeltValue.text = value +  GetLangValueByParams("@CurrentOwnInfo", new string[] { smeltNeed.ToString(), this.GetModel<PlayerBasicInfoModel>().getSmeltValue().ToString() });
 	}
 
 	public override void Awake()

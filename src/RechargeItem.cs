@@ -22,10 +22,10 @@ public class RechargeItem : KUIContent {
     }
 
     /// <summary>
-    /// isFirstRecharge is the first-recharge ratio from the server, not a flag; an item shows the
+    /// firstRechargeRatio is the first-recharge ratio from the server; an item shows the
     /// active first-recharge sprite only when its own ratio matches it.
     /// </summary>
-    public void initData(Recharge.ShopItem itemInfo, int isFirstRecharge)
+    public void initData(Recharge.ShopItem itemInfo, int firstRechargeRatio)
     {
         discount.text = string.Empty;
         // Product type 0 is a currency pack; any other type is shown as the monthly card.
@@ -44,7 +44,7 @@ public class RechargeItem : KUIContent {
             }
             else if (ratio > 0)
             {
-                if (isFirstRecharge == ratio)
+                if (firstRechargeRatio == ratio)
                 {
                     FirstCharge.spriteName = "img_175";
                 }

@@ -92,7 +92,7 @@ public class RechargeUIContent : KUIContent {
     /// </summary>
     private void onRechargeInfo(KBaseEvent<string, KEventArgs> args)
     {
-        int isFirstRecharge = int.Parse(args.data.Get("firstRechargeRatio").ToString());
+        int firstRechargeRatio = int.Parse(args.data.Get("firstRechargeRatio").ToString());
         List<Recharge.ShopItem> shopItemList = args.data.Get("items") as List<Recharge.ShopItem>;
         int count = shopItemList.Count; // 通过服务器返回, 客户端只做显示
         int originalCount = itemList.Count;
@@ -111,7 +111,7 @@ public class RechargeUIContent : KUIContent {
                 item = obj.GetComponent<RechargeItem>();
                 itemList.Add(item);
             }
-            item.initData(shopItemList[i], isFirstRecharge);
+            item.initData(shopItemList[i], firstRechargeRatio);
         }
 
         // The grid and scroll view are reset after all rows are filled so the new rows are laid

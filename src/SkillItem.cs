@@ -25,7 +25,7 @@ public class SkillItem : MonoBehaviour
 		private int sortValue;
 		
 		//是否替换技能
-		private bool btnLock;
+		private bool canChangeSkill;
 		private bool changeItemStatus ;
 		public bool changeToggle;
 		
@@ -75,7 +75,7 @@ public class SkillItem : MonoBehaviour
 					
 					if( this.skillInfo != null)
 					{
-						btnLock = false;
+						canChangeSkill = false;
 						
 						LockObj.active = false;
 						UnlockObj.active = true;
@@ -103,7 +103,7 @@ public class SkillItem : MonoBehaviour
 					}
 					else
 					{
-						btnLock = true;
+						canChangeSkill = true;
 						UnlockObj.active = false;
 						LockObj.active = false;
 						
@@ -112,7 +112,7 @@ public class SkillItem : MonoBehaviour
 			}
 			else
 			{
-				btnLock = false;
+				canChangeSkill = false;
 				
 				UnlockObj.active = false;
 				LockObj.active = true;
@@ -164,20 +164,19 @@ public class SkillItem : MonoBehaviour
 		}
 
 		/// <summary>
-		/// The first argument is the wanted state. The second argument being true means only
-		/// refresh the cap state without changing the tick. changeToggle always ends up mirroring
-		/// SelectedObj.
+		/// _status is the wanted state. With _capOnly, only the cap state is refreshed and the tick
+		/// stays as it is. changeToggle always ends up mirroring SelectedObj.
 		/// </summary>
-		public void setChangeItemStatus( bool _staus ,bool _staus2 )
+		public void setChangeItemStatus( bool _status ,bool _capOnly )
 		{
 			if( ! changeItemStatus  )
 			{
 				return ;
 			}
 
-			if( _staus2 )
+			if( _capOnly )
 			{
-				if( changeToggle || _staus ) 
+				if( changeToggle || _status ) 
 				{
 					UnSelectedObj.active = false;
 					return ;
@@ -188,7 +187,7 @@ public class SkillItem : MonoBehaviour
 			}
 			else
 			{
-				if( _staus )
+				if( _status )
 				{
 					SelectedObj.active = true;
 				}
@@ -237,7 +236,7 @@ public class SkillItem : MonoBehaviour
 		
 		public void onAddBtnClick()
 		{
-            if(btnLock)
+            if(canChangeSkill)
             {
 				ModelManager.Instance.kDispatcher.Dispach( SkillCommand.SKILL_CHANGE_POP );
             }
