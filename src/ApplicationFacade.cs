@@ -19,17 +19,17 @@ public class ApplicationFacade : Facade
 
     private ApplicationFacade()
     {
-        Register(typeof(LoginCommand), "LoginCommand", "1002");
-        Register(typeof(ConsumCommand), "1004");
-        Register(typeof(SkillCommand), "4000");
-        Register(typeof(SkillSyncCommand), "4002", "4004");
-        Register(typeof(RegestDayCommand), "81610");
+        Register(typeof(LoginCommand), "LoginCommand", HP.code.LOGIN_S.ToString("d"));
+        Register(typeof(ConsumCommand), HP.code.PLAYER_ATTR_SYNC_S.ToString("d"));
+        Register(typeof(SkillCommand), HP.code.SKILL_INFO_SYNC_S.ToString("d"));
+        Register(typeof(SkillSyncCommand), HP.code.SKILL_SLOT_SYNC_S.ToString("d"), "4004");
+        Register(typeof(RegestDayCommand), HP.code.REGISTER_CYCLE_S.ToString("d"));
         Register(typeof(EquipOprCommand), "5018", "5020", "5022");
         Register(typeof(RoleCommand), "6003", "6006", "6008", "6010", "6012", "101");
         Register(typeof(RechargeCommand), "16004");
         Register(typeof(RewardCommand), "16006");
         Register(typeof(GetActivityCommand), "81602");
-        Register(typeof(AllianceCommand), "9021");
+        Register(typeof(AllianceCommand), HP.code.ALLIANCE_ENTER_S.ToString("d"));
         Register(typeof(ShowAlert), ShowAlert.NAME);
         Register(typeof(ShowTipPanel), ShowTipPanel.NAME);
         Register(typeof(ShowConfirmPanel), ShowConfirmPanel.NAME);

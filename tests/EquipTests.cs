@@ -88,7 +88,7 @@ public class EquipTests
     {
         using (new TestGame())
         {
-            TestGame.Push(1004, new Player.HPPlayerAttr { smeltValue = owned });
+            TestGame.Push((int)HP.code.PLAYER_ATTR_SYNC_S, new Player.HPPlayerAttr { smeltValue = owned });
             TestGame.Push(5020, new EquipOpr.HPEquipSmeltInfoRet { equipInfo = new Equip.EquipInfo { id = 1, equipId = equipId, godlyAttrId = godly }, freeRefreshTimes = 2 });
             Assert.Equal(text, TestGame.Text(Forge + "/smeltValue"));
             Assert.Equal("2", TestGame.Text(Forge + "/refrashTime"));

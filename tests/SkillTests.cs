@@ -50,9 +50,9 @@ public class SkillTests
     }
 
     [Theory]
-    [InlineData(4000, "SkillCommand")]
-    [InlineData(4002, "SkillSyncCommand")]
-    [InlineData(81610, "SkillCommand")]
+    [InlineData((int)HP.code.SKILL_INFO_SYNC_S, "SkillCommand")]
+    [InlineData((int)HP.code.SKILL_SLOT_SYNC_S, "SkillSyncCommand")]
+    [InlineData((int)HP.code.REGISTER_CYCLE_S, "SkillCommand")]
     public void LoadingsEndWhetherOrNotTheBodyDecodes(int opcode, string loading)
     {
         TestGame.Reset();
@@ -141,7 +141,7 @@ public class SkillTests
             Skill.HPSkillInfo info = new Skill.HPSkillInfo();
             info.roleId = ModelManager.Instance.GetModel<RoleModel>().mainRole.roleId;
             info.skillId1.Add(0);
-            TestGame.Push(4002, info);
+            TestGame.Push((int)HP.code.SKILL_SLOT_SYNC_S, info);
             Assert.Equal("5级\n开放", Label(ui.skillGrid, "0/LockDesc"));
         }
     }
@@ -155,10 +155,10 @@ public class SkillTests
             Player.RoleInfo merc = new Player.RoleInfo { roleId = 900, prof = 1, type = 2, starLevel = 3 };
             Skill.HPSkillInfoSync sync = new Skill.HPSkillInfoSync();
             for (int i = 0; i < 6; i++) sync.skillInfos.Add(new Skill.SkillInfo { id = 901 + i, itemId = 101 + i, roleId = 900 });
-            TestGame.Push(4000, sync);
+            TestGame.Push((int)HP.code.SKILL_INFO_SYNC_S, sync);
             Skill.HPSkillInfo slots = new Skill.HPSkillInfo { roleId = 900 };
             slots.skillId1.Add(901);
-            TestGame.Push(4002, slots);
+            TestGame.Push((int)HP.code.SKILL_SLOT_SYNC_S, slots);
             Params p = new Params();
             p.Set("skillnum", 2); p.Set("skiltype", 2); p.Set("hasopennum", 1); p.Set("ROLEINFO", merc);
             UIManager.Instance.PopUI(AssetManager.GetInstances().GetGameObject(UIManager.POP_Path[UIManager.PopName.ChangeSkill]), p);

@@ -194,7 +194,7 @@ public class StartTests
             Stream stream = client.GetStream();
             foreach (object message in new object[] { new Player.HPLogin { puid = puid }, new Player.HPRoleCreate { roleItemId = role, roleName = name } })
             {
-                Packet.Of(message is Player.HPLogin ? 1001 : 6002, message).Write(stream);
+                Packet.Of(message is Player.HPLogin ? (int)HP.code.LOGIN_C : 6002, message).Write(stream);
             }
             Packet packet;
             while ((packet = Packet.Read(stream)).getOpcode() != 6003) { }

@@ -43,14 +43,14 @@ public class GameSession
     private void Handle(Packet packet)
     {
         int opcode = packet.getOpcode();
-        if (account == null && opcode != 1001)
+        if (account == null && opcode != (int)HP.code.LOGIN_C)
         {
             Console.WriteLine("GameServer: opcode " + opcode + " before login, ignored");
             return;
         }
         switch (opcode)
         {
-            case 1001:
+            case (int)HP.code.LOGIN_C:
                 Login(Read<Player.HPLogin>(packet));
                 break;
             case 6002:
@@ -87,9 +87,9 @@ public class GameSession
                 Send(81602, info);
                 break;
             case 9020:
-                Send(9021, new Alliance.HPAllianceEnterRet());
+                Send((int)HP.code.ALLIANCE_ENTER_S, new Alliance.HPAllianceEnterRet());
                 break;
-            case 7001:
+            case (int)HP.code.SEE_OTHER_PLAYER_INFO_C:
                 int playerId = Read<Snapshot.HPSeeOtherPlayerInfo>(packet).playerId;
                 GameAccount other = server.accounts.Values.FirstOrDefault(a => a.playerId == playerId);
                 Send(7002, other == null ? null : other.MainRole());
@@ -136,21 +136,21 @@ public class GameSession
         ret.equipInfos = account.bag;
         ret.mails = account.mails;
         ret.missions = account.missions;
-        Send(1002, ret);
+        Send((int)HP.code.LOGIN_S, ret);
         if (account.MainRole() == null)
         {
             return;
         }
         Skill.HPSkillInfoSync sync = new Skill.HPSkillInfoSync();
         sync.skillInfos = account.skills;
-        Send(4000, sync);
+        Send((int)HP.code.SKILL_INFO_SYNC_S, sync);
         foreach (Player.RoleInfo role in account.roles)
         {
-            Send(4002, account.slots[role.roleId]);
+            Send((int)HP.code.SKILL_SLOT_SYNC_S, account.slots[role.roleId]);
         }
         Activity.HPRegisterCycleRet cycle = new Activity.HPRegisterCycleRet();
         cycle.registDay = account.RegistDay();
-        Send(81610, cycle);
+        Send((int)HP.code.REGISTER_CYCLE_S, cycle);
     }
 
     /// <summary>
@@ -278,7 +278,7 @@ public class GameSession
                 list.Add(0);
             }
         }
-        Send(4002, slots);
+        Send((int)HP.code.SKILL_SLOT_SYNC_S, slots);
     }
 
     private void ChangeOrder(Skill.HPSkillChangeOrder req)
@@ -310,7 +310,7 @@ public class GameSession
             }
         }
         account.attr.smeltValue += 100 * ret.smeltedIds.Count;
-        Send(1004, account.attr);
+        Send((int)HP.code.PLAYER_ATTR_SYNC_S, account.attr);
         account.offer = server.OfferPiece();
         ret.equipInfo = account.offer;
         ret.freeRefreshTimes = account.freeRefreshTimes;
@@ -330,7 +330,7 @@ public class GameSession
         else if (account.attr.gold >= 20)
         {
             account.attr.gold -= 20;
-            Send(1004, account.attr);
+            Send((int)HP.code.PLAYER_ATTR_SYNC_S, account.attr);
             account.offer = server.OfferPiece();
         }
         SendOffer();
@@ -364,7 +364,7 @@ public class GameSession
         account.attr.smeltValue -= need;
         account.bag.Add(piece);
         account.offer = null;
-        Send(1004, account.attr);
+        Send((int)HP.code.PLAYER_ATTR_SYNC_S, account.attr);
         EquipOpr.HPEquipCreateRet ret = new EquipOpr.HPEquipCreateRet();
         ret.equipInfo = piece;
         Send(5022, ret);
@@ -429,6 +429,6 @@ public class GameSession
         {
             account.rechargeGiftFetched = true;
         }
-        Send(1004, account.attr);
+        Send((int)HP.code.PLAYER_ATTR_SYNC_S, account.attr);
     }
 }
